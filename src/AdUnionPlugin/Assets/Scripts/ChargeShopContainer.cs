@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ChargeShopContainer : MonoBehaviour
+{
+    public void UpdateUserCoin()
+    {
+        Debug.Log("+++ ChargeShop Diamonds: " + Common.mainUserInfo.userCash);
+    }
+}

@@ -1,0 +1,4 @@
+public static class Common
+{
+    public static UserInfo mainUserInfo = new UserInfo();
+}
