@@ -20,6 +20,16 @@ public class AdPayCallback : MonoBehaviour {
 		GameObject.DontDestroyOnLoad (gameObject);
 	}
 
+	public void handleResult(string result) {
+		Debug.Log ("+++AdPayCallback handleResult: " + result);
+		if (!string.IsNullOrEmpty (result) && int.Parse (result) == 1) {
+			if (callback != null) {
+				callback ();
+				callback = null;
+			}
+		}
+	}
+
 	public void SetCallback(Action action) {
 		this.callback = action;
 	}
