@@ -157,8 +157,7 @@ public class Adunion4Unity
     public long getFakeServerTime()
     {
         System.DateTime startTime = new System.DateTime(1970, 1, 1);
-        long serverTime = (System.DateTime.Now.Ticks - startTime.Ticks) / 10000000;
-        return serverTime;
+        return (System.DateTime.Now.Ticks - startTime.Ticks) / System.TimeSpan.TicksPerSecond;
     }
 
     #region 简易版积分墙
