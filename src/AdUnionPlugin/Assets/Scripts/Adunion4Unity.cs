@@ -10,7 +10,7 @@ public class Adunion4Unity
     private AndroidJavaObject mActivity;
     private AndroidJavaObject mWindow;
     //package names
-    private readonly string AdndroidAdPackageName = "obey.quiet.ShowApi";
+    private readonly string AndroidAdClassName = "obey.quiet.ShowApi";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "obey.quiet.PayApi";
 
@@ -41,7 +41,7 @@ public class Adunion4Unity
     {
         //init jar object
         if (mAndroidAdClass == null)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
         if (mAndroidPayClass == null)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
 
